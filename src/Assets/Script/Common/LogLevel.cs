@@ -1,0 +1,14 @@
+/*
+ * Log severities stored in one byte, rising from None (0) to Error (4).
+ */
+namespace Assets.Script.Common
+{
+    public enum LogLevel : byte
+    {
+        None = 0,
+        Debug,
+        Info,
+        Warning,
+        Error,
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Native ad formats for Google Mobile Ads; only CustomTemplate is defined.
+ */
+namespace GoogleMobileAds.Api
+{
+    public enum NativeAdType
+    {
+        CustomTemplate
+    }
+}
