@@ -43,7 +43,7 @@ public class AchievementItem : MonoBehaviour
         
         switch (Main.AppLanguage)
         {
-            case EAppLanguage.Chinese:
+            case EAppLanguage.SimpleChinese:
                 Txt_Name.text = mData.Name_CN;
                 Txt_Desc.text = mData.Desc_CN;
                 break;

@@ -12,7 +12,6 @@ using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Heyzap;
-using Assets.Script.Common.MonoUtility;
 
 public class AdsManager : MonoSingleton<AdsManager>
 {
@@ -125,6 +124,16 @@ public class AdsManager : MonoSingleton<AdsManager>
 
     public void ShowBannerAd()
     {
+        if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
+        {
+            return;
+        }
+        // No banner once the no-ads purchase is recorded.
+        if (Singleton<PlayerRecords>.Instance.isRemoveBanner)
+        {
+            return;
+        }
+        HZBannerAd.ShowWithOptions(this._defaultBannerOptions);
     }
 
     public void HideBannerAd()
@@ -166,10 +175,20 @@ public class AdsManager : MonoSingleton<AdsManager>
     }
     public void ShowIncentivized()
     {
+        if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
+        {
+            return;
+        }
+        HZIncentivizedAd.ShowWithOptions(this._defaulIncentivizedOptions);
     }
 
     public void ShowInterstitial()
     {
+        if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
+        {
+            return;
+        }
+        HZInterstitialAd.ShowWithOptions(this._defaultShowOptions);
     }
 
     public void ShowOfferwall()
@@ -327,6 +346,25 @@ public class AdsManager : MonoSingleton<AdsManager>
     /// <param name="tag">Tag.</param>
     public void ShowAd(ADType type,string tag = "default")
     {
+        // Each kind shows with its default options, whose tag is "default".
+        switch (type)
+        {
+            case ADType.Interstitial:
+                ShowInterstitial();
+                break;
+            case ADType.Video:
+                ShowVideo();
+                break;
+            case ADType.Incentivized:
+                ShowIncentivized();
+                break;
+            case ADType.Banner:
+                ShowBannerAd();
+                break;
+            case ADType.Offerwall:
+                ShowOfferwall();
+                break;
+        }
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DgUnit;
 using Fight;
 
 public class MenuUI : MenuUIBase
@@ -75,7 +74,7 @@ public class MenuUI : MenuUIBase
 	{
         GameAnalyticsManager.Instance.OpenChangePuck();
 		UIManager.Instance.CloseGameUI( NAME, ()=>{
-            UIManager.Instance.ShowGameUI("ChangePuckUI");
+            UIManager.Instance.ShowGameUI("SettingUI");
 		});
 	}
 

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DgUnit;
 
 /// <summary>
 /// Dialog asking the player to confirm leaving the game.

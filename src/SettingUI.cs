@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DgUnit;
 using Fight;
 
 /// <summary>
@@ -44,10 +43,27 @@ public class SettingUI : SettingUIBase
 
     private void BtnEvnt_Right()
     {
+        ChangeBallSkin(1);
     }
 
     private void BtnEvnt_Left()
     {
+        ChangeBallSkin(-1);
+    }
+
+    static readonly string[] BallSkins = { "qiu1", "qiu2", "qiu3" };
+
+    private void ChangeBallSkin(int step)
+    {
+        int i = (System.Array.IndexOf(BallSkins, SkinManager.Instance.BallSpriteName) + step + BallSkins.Length) % BallSkins.Length;
+        SkinManager.Instance.SaveBallSkin(BallSkins[i]);
+        GameAnalyticsManager.Instance.ChangePuck(BallSkins[i]);
+        SetBallSkin();
+    }
+
+    private void SetBallSkin()
+    {
+        Img_Map.sprite = ResourceManager.Instance.LoadSprite(SkinManager.Instance.BallSpriteName);
     }
 
     /// <summary>
@@ -72,6 +88,7 @@ public class SettingUI : SettingUIBase
         this.SetSoundBtn();
         this.SetShakeBtn();
         this.SetParticleBtn();
+        this.SetBallSkin();
     }
 
     /// <summary>

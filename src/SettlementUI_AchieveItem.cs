@@ -36,7 +36,7 @@ public class SettlementUI_AchieveItem : MonoBehaviour
             string finish = string.Empty;
             switch (Main.AppLanguage)
             {
-                case EAppLanguage.Chinese:
+                case EAppLanguage.SimpleChinese:
                     finish = "完成";
                     break;
                 case EAppLanguage.English:
@@ -53,7 +53,7 @@ public class SettlementUI_AchieveItem : MonoBehaviour
         // This field shows the achievement name, not its description.
         switch (Main.AppLanguage)
         {
-            case EAppLanguage.Chinese:
+            case EAppLanguage.SimpleChinese:
                 Txt_Desc.text = mData.Name_CN;
                 break;
             case EAppLanguage.English:

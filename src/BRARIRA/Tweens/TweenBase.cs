@@ -39,7 +39,7 @@ namespace BRARIRA.Tweens {
 
         void Start() {
             // OnStart 中激活动画，路径动画等的起始状态将无法预先设定。
-            if (TweenWhen == EPlayWhen.OnStart) {
+            if (TweenWhen == EPlayWhen.Start) {
                 ResetToPlay();
             }
         }

@@ -164,7 +164,7 @@ namespace Fight.Props
         PlayerControl target;
         public float Duration = 2f;
         public PlayerFreezingCommand(PlayerControl p, float dur)
-            : base(EPropType.PlayerFreezing, p.PlayerIndex == EPlayerIndex.One?  EPropEffectTarget.Player : EPropEffectTarget.AI)
+            : base(EPropType.PlayerFreezing, p.PlayerIndex == EPlayerIndex.One?  EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
         {
             target = p;
             Duration = dur;
@@ -199,7 +199,7 @@ namespace Fight.Props
         public float Duration = 2f;
         public float ScaleFactor = 0.5f;
         public PlayerScaleChangeCommand(PlayerControl p, float dur, float factor)
-            : base(EPropType.PlayerFreezing, p.PlayerIndex == EPlayerIndex.One? EPropEffectTarget.Player : EPropEffectTarget.AI)
+            : base(EPropType.PlayerFreezing, p.PlayerIndex == EPlayerIndex.One? EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
         {
             target = p;
             Duration = dur;
@@ -233,7 +233,7 @@ namespace Fight.Props
         public float IncreaseFactor = 1f;
 
         public HitBallSpeedCommand(EPlayerIndex owner, BallControl ball, float factor, float dur)
-            : base(EPropType.PlayerHitBallSpeed, owner == EPlayerIndex.One ? EPropEffectTarget.Player : EPropEffectTarget.AI)
+            : base(EPropType.PlayerHitBallSpeed, owner == EPlayerIndex.One ? EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
         {
             Duration = dur;
             IncreaseFactor = factor;

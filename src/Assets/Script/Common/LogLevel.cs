@@ -10,5 +10,6 @@ namespace Assets.Script.Common
         Info,
         Warning,
         Error,
+        All = 0xFF, // every bit set: every level passes a mask
     }
 }

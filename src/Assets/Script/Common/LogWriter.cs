@@ -120,7 +120,7 @@ namespace Assets.Script.Common
         public void WriteLog(string msg, LogLevel level)
         {
             //文件写入包含跨线程，开辟线程写入
-            _logWriter.BeginInvoke(msg, level, null, null);
+            System.Threading.ThreadPool.QueueUserWorkItem(_ => _logWriter(msg, level));
         }
 
         private static readonly object _locker = new object();

@@ -1,0 +1,9 @@
+using Fight;
+
+namespace Kernel
+{
+    public interface IGoalEffect
+    {
+        void PlayEffect(EPlayerIndex index);
+    }
+}

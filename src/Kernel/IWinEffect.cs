@@ -1,0 +1,10 @@
+using Fight;
+
+namespace Kernel
+{
+    public interface IWinEffect
+    {
+        void PlayEffect(EPlayerIndex index);
+        void HideEffect();
+    }
+}

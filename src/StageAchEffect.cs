@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// An in-match achievement effect: shown for ShowTime seconds, then hidden and done is called.
+/// </summary>
+public class StageAchEffect : MonoBehaviour
+{
+    public float ShowTime = 1f;
+    private Action _done;
+
+    public void Play(Action done)
+    {
+        _done = done;
+        gameObject.SetActive(true);
+        CancelInvoke("Finish");
+        Invoke("Finish", ShowTime);
+    }
+
+    void Finish()
+    {
+        gameObject.SetActive(false);
+        Action done = _done;
+        _done = null;
+        if (done != null)
+        {
+            done();
+        }
+    }
+}
