@@ -131,6 +131,8 @@ public class AdController : MonoSingleton<AdController> {
         }
         // After 30 seconds without a touch an interstitial is attempted, and the timer restarts.
         if (Time.time > _noTouchTimer) {
+            // The last GameOver's callback (ExitFight) is not this ad's.
+            _interstitialAdCallback = null;
             ShowInterstitialAd();
             _noTouchTimer = Time.time + _NoTouchTimeToAd;
         }
@@ -140,6 +142,7 @@ public class AdController : MonoSingleton<AdController> {
         ShowBannerAd();
         _pauseCounter++;
         if (_pauseCounter >= FactorPauseAd) {
+            _interstitialAdCallback = null;
             ShowInterstitialAd();
 
             FactorPauseAd = UnityEngine.Random.Range(3, 6);
@@ -154,6 +157,7 @@ public class AdController : MonoSingleton<AdController> {
     public void QuitFightByPlayerself() {
         _quitPlayerself++;
         if (_quitPlayerself >= FACTOR_5) {
+            _interstitialAdCallback = null;
             ShowInterstitialAd();
             _quitPlayerself = 0;
         }
