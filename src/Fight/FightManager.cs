@@ -36,7 +36,6 @@ public class FightManager : Singleton<FightManager>
     private TableControl _table;
     private EGameState _state = EGameState.FightExit;
     private EGameState _nextState;
-    private EPlayerIndex _lastGoal;
     private float _startTime;
     private Action<EPlayerIndex> _hitCallbacks;
 
@@ -108,7 +107,8 @@ public class FightManager : Singleton<FightManager>
         Singleton<SkinManager>.Instance.SetBallSprite();
         _players[(int)EPlayerIndex.One].Score = 0;
         _players[(int)EPlayerIndex.Two].Score = 0;
-        _lastGoal = EPlayerIndex.None;
+        // A revive of a match left by Quit does not carry over to the next one.
+        RecoverLife = false;
         // ResetAI disables the AI; only a game against the computer turns it back on.
         _ai.ResetAI();
         _ai.enabled = FightCommon.IsSingleOrStage(GameType);
@@ -128,10 +128,9 @@ public class FightManager : Singleton<FightManager>
         _state = EGameState.Prepare;
         _players[(int)EPlayerIndex.One].pControl.ResetPosition();
         _players[(int)EPlayerIndex.Two].pControl.ResetPosition();
-        // The ball waits on the side of whoever let in the last goal.
-        float y = _lastGoal == EPlayerIndex.One ? 1f : _lastGoal == EPlayerIndex.Two ? -1f : 0f;
+        // The ball waits at the centre, where the computer can serve it too.
         Ball.velocity = Vector2.zero;
-        Ball.transform.position = new Vector3(0f, y, 0f);
+        Ball.transform.position = Vector3.zero;
         LastHitBallPlayer = EPlayerIndex.None;
         Singleton<AchieveManager>.Instance.TriggerEnter(EAchievementTrigger.RoundBegin);
         ChangeStateLater(EGameState.Begin, PREPARE_TIME);
@@ -156,7 +155,6 @@ public class FightManager : Singleton<FightManager>
             return;
         }
         _state = EGameState.End;
-        _lastGoal = index;
         _players[(int)index].Score++;
         _ai.StartAction(false);
         Ball.velocity = Vector2.zero;
