@@ -150,6 +150,7 @@ namespace Fight.Props
 
                 tweener = targetSprite.DOFade(1f, 0.1f).OnComplete(() =>
                 {
+                    Completed();
                     if (_callback != null)
                         _callback();
                 });
@@ -199,7 +200,7 @@ namespace Fight.Props
         public float Duration = 2f;
         public float ScaleFactor = 0.5f;
         public PlayerScaleChangeCommand(PlayerControl p, float dur, float factor)
-            : base(EPropType.PlayerFreezing, p.PlayerIndex == EPlayerIndex.One? EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
+            : base(EPropType.PlayerScaleChanger, p.PlayerIndex == EPlayerIndex.One? EPropEffectTarget.Player1 : EPropEffectTarget.Player2)
         {
             target = p;
             Duration = dur;
@@ -249,7 +250,6 @@ namespace Fight.Props
         public override void Completed()
         {
             Singleton<FightManager>.Instance.DelPlayerHitCallback(SetSpeed);
-            _ball.RecoverSpeed(IncreaseFactor);
             mContainer.RemoveCommand(this);
         }
 
@@ -262,7 +262,7 @@ namespace Fight.Props
 
         /// <summary>
         /// Each hit by the owner multiplies ball speed by the factor and each opponent hit divides
-        /// it; Completed undoes only one factor, whatever the number of hits.
+        /// it.
         /// </summary>
         void SetSpeed(EPlayerIndex index)
         {

@@ -62,6 +62,9 @@ namespace Fight.Props
 
         private void InitGateGroup(Rect pos1, Rect pos2)
         {
+            // A pooled group starts over: no gates from its last use, no exit pending.
+            gates.Clear();
+            outGateID = -1;
             for(int i = 0; i < transform.childCount; i++)
             {
                 var gate = transform.GetChild(i).GetComponent<TransGate>();
