@@ -68,6 +68,16 @@ public abstract class GameTest : IDisposable
         EngineLoop.Run(seconds);
     }
 
+    // What the game printed while a ran.
+    protected static string Output(Action a)
+    {
+        TextWriter old = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try { a(); } finally { Console.SetOut(old); }
+        return w.ToString();
+    }
+
     protected static GameObject Find(string path)
     {
         return GameObject.Find(path);

@@ -32,15 +32,6 @@ public class MenuTests : GameTest
         return UIManager.Instance.IsTheUIShowing(name);
     }
 
-    static string Output(Action a)
-    {
-        TextWriter old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
     static string Text(Transform row, string path)
     {
         return row.Find(path).GetComponent<Text>().text;

@@ -32,15 +32,6 @@ public class StageTests : GameTest
         return s;
     }
 
-    static string Output(Action a)
-    {
-        TextWriter old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
     static void OpenLevels()
     {
         Wait(1);

@@ -13,18 +13,9 @@ public class WelcomeTests : GameTest
     const string W = "/UIRoot/Bottom/WelcomeUI/";
     const string Menu = "/UIRoot/Middle/MenuUI/Center/";
 
-    static string Out(params string[] commands)
+    static string Output(params string[] commands)
     {
-        return Out(() => { foreach (string c in commands) Run(c); });
-    }
-
-    static string Out(Action a)
-    {
-        TextWriter old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
+        return Output(() => { foreach (string c in commands) Run(c); });
     }
 
     static int Count(string log, string s)
@@ -48,7 +39,7 @@ public class WelcomeTests : GameTest
     public void PlayFreeOpensTheMenuWithTheBanner()
     {
         GameObject welcome = Find(W);
-        string log = Out("click " + W + "PlayFree");
+        string log = Output("click " + W + "PlayFree");
         Assert.True(UI("BGUI") && UI("MenuUI"));
         Assert.False(UI("WelcomeUI") || welcome.activeSelf);
         Assert.Contains("Heyzap: banner shown", log);
@@ -65,7 +56,7 @@ public class WelcomeTests : GameTest
         Run("click " + W + "PlayFree");
         Run("click /UIRoot/Bottom/BGUI/Back");
         Wait(1);
-        string log = Out("click " + W + "BuyFull");
+        string log = Output("click " + W + "BuyFull");
         Assert.Contains("purchase of " + PurchaserManager.Instance.banner.skuid + " not paid", log);
         Assert.DoesNotContain("banner", log);
         Assert.DoesNotContain("interstitial", log);
@@ -73,7 +64,7 @@ public class WelcomeTests : GameTest
         Assert.True(AdsManager.Instance.isOpenAd);
         Assert.False(PlayerRecords.Instance.isRemoveBanner);
         Run("call Application.set_internetReachability NotReachable");
-        log = Out("click " + W + "BuyFull");
+        log = Output("click " + W + "BuyFull");
         Assert.Equal(new[] { notFound, offline }, Hints());
         Assert.Contains("not paid", log);
         Assert.Empty(Errors);
@@ -83,14 +74,14 @@ public class WelcomeTests : GameTest
     public void OwnedProductTurnsAdsOffAndARunWithoutItTurnsThemOn()
     {
         Purchaser_Google.OwnedForTest.Add(PurchaserManager.Instance.banner.skuid);
-        string log = Out("click " + W + "PlayFree");
+        string log = Output("click " + W + "PlayFree");
         Assert.Contains("banner hidden", log);
         Assert.Contains("banner destroyed", log);
         Assert.False(AdsManager.Instance.isOpenAd);
         Assert.Equal(1, PlayerPrefs.GetInt("RemoveBanner"));
         Run("click /UIRoot/Bottom/BGUI/Back");
         Wait(1);
-        log = Out("click " + W + "BuyFull", "click " + W + "PlayFree");
+        log = Output("click " + W + "BuyFull", "click " + W + "PlayFree");
         Assert.Equal(new[] { CommonString.GetStringByID(1) }, Hints());
         Assert.DoesNotContain("Purchasing", log);
         Assert.DoesNotContain("banner shown", log);
@@ -122,9 +113,9 @@ public class WelcomeTests : GameTest
     public void ThirtySecondsWithoutATouchShowAnInterstitial()
     {
         Run("click " + W + "PlayFree");
-        Assert.Equal(1, Count(Out(() => Wait(31)), "interstitial shown"));
+        Assert.Equal(1, Count(Output(() => Wait(31)), "interstitial shown"));
         Run("touch 360 900");
-        Assert.Equal(0, Count(Out(() => Wait(31)), "interstitial shown"));
+        Assert.Equal(0, Count(Output(() => Wait(31)), "interstitial shown"));
     }
 
     [Fact]
@@ -139,7 +130,7 @@ public class WelcomeTests : GameTest
             (EGameType.Multi, true), (EGameType.Multi, true), (EGameType.Multi, false),
             (EGameType.Stage, false), (EGameType.Stage, true), (EGameType.Single, true),
         };
-        var ads = games.Select(g => Count(Out(() => AdController.Instance.GameOver(g.Item1, g.Item2, () => done++)), "interstitial shown"));
+        var ads = games.Select(g => Count(Output(() => AdController.Instance.GameOver(g.Item1, g.Item2, () => done++)), "interstitial shown"));
         Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1, 0, 0, 1, 0, 0, 1 }, ads.ToArray());
         Assert.Equal(games.Length, done);
     }
@@ -155,14 +146,14 @@ public class WelcomeTests : GameTest
         int n = Field<int>(AdController.Instance, "FactorPauseAd");
         string log = "";
         for (int i = 0; i < n; i++)
-            log += Out("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Continue");
+            log += Output("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Continue");
         Assert.Equal(n, Count(log, "banner shown"));
         Assert.Equal(1, Count(log, "interstitial shown"));
         Assert.True(UI("FightUI"));
-        log = Out("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Quit", "click " + Menu + "MultiPlay");
+        log = Output("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Quit", "click " + Menu + "MultiPlay");
         Assert.Equal(0, Count(log, "interstitial shown"));
         Wait(1);
-        log = Out("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Quit");
+        log = Output("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Quit");
         Assert.Equal(1, Count(log, "interstitial shown"));
         Assert.Equal(1, exits);
         Assert.Empty(Errors);
@@ -193,19 +184,19 @@ public class WelcomeTests : GameTest
         Assert.Equal(1, revived);
         Assert.Null(ads.OnIncentivizedAdClose);
         PlayerRecords.Instance.isRemoveBanner = true;
-        Assert.DoesNotContain("Heyzap", Out(() => { ads.ShowAd(ADType.Video); ads.ShowAd(ADType.Banner); }));
-        Assert.Contains("Heyzap: interstitial shown", Out(() => ads.ShowAd(ADType.Interstitial)));
+        Assert.DoesNotContain("Heyzap", Output(() => { ads.ShowAd(ADType.Video); ads.ShowAd(ADType.Banner); }));
+        Assert.Contains("Heyzap: interstitial shown", Output(() => ads.ShowAd(ADType.Interstitial)));
     }
 
     [Fact]
     public void BootStartsAnalyticsAndAttributionAndEventsPrintTheirValues()
     {
-        string log = Out(Reboot);
+        string log = Output(Reboot);
         Assert.Contains("Adjust: start YOUR_ADJUST_APP_TOKEN Sandbox", log);
         Assert.Contains("GameAnalytics: Initialize", log);
-        log = Out("click " + W + "PlayFree", "click " + Menu + "Stage");
+        log = Output("click " + W + "PlayFree", "click " + Menu + "Stage");
         Wait(1);
-        log += Out(() => { Run("click /UIRoot/Middle/LevelUI/Content/LevelItem(Clone)/bg"); Wait(1); });
+        log += Output(() => { Run("click /UIRoot/Middle/LevelUI/Content/LevelItem(Clone)/bg"); Wait(1); });
         Assert.Contains("GameAnalytics: NewDesignEvent Func:ClickStageBtn 1", log);
         Assert.Contains("GameAnalytics: NewProgressionEvent Start 1001", log);
         Assert.Empty(Errors);
@@ -216,6 +207,6 @@ public class WelcomeTests : GameTest
     {
         Assert.Contains("currentActivity.startActivity(new android.content.Intent(android.content.Intent.ACTION_VIEW, "
             + "android.net.Uri.parse(new java.lang.String(\"market://details?id=" + Application.identifier + "\"))))",
-            Out("click " + W + "Like"));
+            Output("click " + W + "Like"));
     }
 }
