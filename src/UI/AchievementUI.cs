@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,7 +7,6 @@ public class AchievementUI : AchievementUIBase
 {
     public const string NAME = "AchievementUI";
     private const float ROW_HEIGHT = 160f;
-    private List<AchievementItem> _items = new List<AchievementItem>();
 
     protected override void OnShow(params object[] paras)
     {
@@ -21,17 +19,11 @@ public class AchievementUI : AchievementUIBase
 
         AchieveManager.Instance.RefreshAchievementState();
         var list = AchieveManager.Instance.AchieveList;
-        for (int i = 0; i < list.Count; i++)
+        Dyn_Content.UpdateItem = (row, i) =>
         {
-            if (i == _items.Count)
-            {
-                var item = CommonFunction.InstantiateObject<AchievementItem>(Gobj_AchievementItem, Gobj_Content.transform);
-                item.transform.localPosition = new Vector3(0f, -i * ROW_HEIGHT, 0f);
-                _items.Add(item);
-            }
-            // Activated before InitItem: the clone finds its children in Awake.
-            _items[i].gameObject.SetActive(true);
-            _items[i].InitItem(this, list[i]);
-        }
+            row.transform.localPosition = new Vector3(0f, -i * ROW_HEIGHT, 0f);
+            row.GetComponent<AchievementItem>().InitItem(this, list[i]);
+        };
+        Dyn_Content.Init(list.Count);
     }
 }

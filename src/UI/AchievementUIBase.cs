@@ -1,20 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the achievement list; Content/AchievementItem is the inactive row template.
+/// Holds the achievement list; Content's UIDynamic makes the rows from its inactive AchievementItem template.
 /// </summary>
 public class AchievementUIBase : UICommonAnimation
 {
     public Transform Tran_UIRoot;
-    public GameObject Gobj_Content;
-    public GameObject Gobj_AchievementItem;
+    public UIDynamic Dyn_Content;
 
     protected override void OnInitialize(Transform uiRoot)
     {
         base.OnInitialize(uiRoot);
         this.Tran_UIRoot = uiRoot;
-        this.Gobj_Content = Tran_UIRoot.Find("Content").gameObject;
-        this.Gobj_AchievementItem = Tran_UIRoot.Find("Content/AchievementItem").gameObject;
+        this.Dyn_Content = Tran_UIRoot.Find("Content").GetComponent<UIDynamic>();
     }
 
     public override EUICanvas GetUICanvas()

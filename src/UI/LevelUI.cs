@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,7 +7,6 @@ public class LevelUI : LevelUIBase
 {
     public const string NAME = "LevelUI";
     private const float ROW_HEIGHT = 150f;
-    private List<LevelItem> _items = new List<LevelItem>();
 
     protected override void OnShow(params object[] paras)
     {
@@ -19,24 +17,12 @@ public class LevelUI : LevelUIBase
             });
         };
 
-        var rows = Singleton<ConfigManager>.Instance.LevelData.GetDataList();
-        int count = 0;
-        for (int i = 0; i < rows.Count; i++)
+        var stages = Singleton<ConfigManager>.Instance.LevelData.GetDataList().FindAll(row => row.ID > 1000);
+        Dyn_Content.UpdateItem = (row, i) =>
         {
-            if (rows[i].ID <= 1000)
-            {
-                continue;
-            }
-            if (count == _items.Count)
-            {
-                var item = CommonFunction.InstantiateObject<LevelItem>(Gobj_LevelItem, Gobj_Content.transform);
-                item.transform.localPosition = new Vector3(0f, -count * ROW_HEIGHT, 0f);
-                _items.Add(item);
-            }
-            // Activated before InitItem: the clone finds its children in Awake.
-            _items[count].gameObject.SetActive(true);
-            _items[count].InitItem(rows[i]);
-            count++;
-        }
+            row.transform.localPosition = new Vector3(0f, -i * ROW_HEIGHT, 0f);
+            row.GetComponent<LevelItem>().InitItem(stages[i]);
+        };
+        Dyn_Content.Init(stages.Count);
     }
 }

@@ -1,20 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the stage list; Content/LevelItem is the inactive row template.
+/// Holds the stage list; Content's UIDynamic makes the rows from its inactive LevelItem template.
 /// </summary>
 public class LevelUIBase : UICommonAnimation
 {
     public Transform Tran_UIRoot;
-    public GameObject Gobj_Content;
-    public GameObject Gobj_LevelItem;
+    public UIDynamic Dyn_Content;
 
     protected override void OnInitialize(Transform uiRoot)
     {
         base.OnInitialize(uiRoot);
         this.Tran_UIRoot = uiRoot;
-        this.Gobj_Content = Tran_UIRoot.Find("Content").gameObject;
-        this.Gobj_LevelItem = Tran_UIRoot.Find("Content/LevelItem").gameObject;
+        this.Dyn_Content = Tran_UIRoot.Find("Content").GetComponent<UIDynamic>();
     }
 
     public override EUICanvas GetUICanvas()
