@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Achievement;
 using Fight;
 using UnityEngine;
@@ -54,36 +53,29 @@ public class MatchTests : GameTest
         return AchieveManager.Instance.AchieveList.Find(a => a.Data.mType == type).Progress;
     }
 
-    static StringWriter CaptureConsole()
-    {
-        var output = new StringWriter();
-        Console.SetOut(output);
-        return output;
-    }
-
     [Fact]
     public void ComputerWinsSevenNilWithoutATouchThenTheMenuReturns()
     {
         SkinManager.Instance.SaveBallSkin("qiu2");
-        TextWriter stdout = Console.Out;
-        StringWriter output = CaptureConsole();
-        Enter("Easy");
-        Assert.Equal(101u, FM.CurLevelID);
-        Assert.Equal("qiu2", Find("/FightRoot/ball").GetComponent<SpriteRenderer>().sprite.name);
-        Assert.True(AI.enabled);
-        GameObject goalFx = Table("GoalEffect/Bottom"), winFx = Table("WinEffect/Two");
         bool goalShown = false, winShown = false;
-        for (int i = 0; i < 60 * 60 && UIManager.Instance.IsTheUIShowing("FightUI"); i++)
+        string output = Output(() =>
         {
-            EngineLoop.Step();
-            goalShown |= goalFx.activeSelf;
-            winShown |= winFx.activeSelf;
-        }
-        Console.SetOut(stdout);
+            Enter("Easy");
+            Assert.Equal(101u, FM.CurLevelID);
+            Assert.Equal("qiu2", Find("/FightRoot/ball").GetComponent<SpriteRenderer>().sprite.name);
+            Assert.True(AI.enabled);
+            GameObject goalFx = Table("GoalEffect/Bottom"), winFx = Table("WinEffect/Two");
+            for (int i = 0; i < 60 * 60 && UIManager.Instance.IsTheUIShowing("FightUI"); i++)
+            {
+                EngineLoop.Step();
+                goalShown |= goalFx.activeSelf;
+                winShown |= winFx.activeSelf;
+            }
+        });
         Assert.Equal(0, FM.GetPlayerData(EPlayerIndex.One).Score);
         Assert.Equal(7, FM.GetPlayerData(EPlayerIndex.Two).Score);
         Assert.True(goalShown && winShown);
-        Assert.Equal(8, output.ToString().Split("Handheld: vibrate").Length);
+        Assert.Equal(8, output.Split("Handheld: vibrate").Length);
         Assert.Equal(1, Field<int>(AdController.Instance, "_totalPlayCount"));
         Assert.True(UIManager.Instance.IsTheUIShowing("MenuUI"));
         Assert.Null(Find("/Table1(Clone)"));
@@ -134,13 +126,10 @@ public class MatchTests : GameTest
         Assert.False(UIManager.Instance.IsTheUIShowing("PauseUI"));
         Assert.NotEqual(ai, P(2).transform.position);
         // Particles and vibration off: a goal plays neither.
-        TextWriter stdout = Console.Out;
-        StringWriter output = CaptureConsole();
-        HitAndScore(5.75f);
-        Console.SetOut(stdout);
+        string output = Output(() => HitAndScore(5.75f));
         Assert.Equal("1-0", Score());
         Assert.False(Table("GoalEffect/Top").activeSelf);
-        Assert.DoesNotContain("vibrate", output.ToString());
+        Assert.DoesNotContain("vibrate", output);
         Run("click /UIRoot/Bottom/FightUI/Pause");
         Run("click /UIRoot/Top/PauseUI/Quit");
         Wait(1);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Achievement;
 using Fight;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Fight;
 using Fight.Props;
@@ -242,22 +241,22 @@ public class PropTests : GameTest
     [Fact]
     public void InMatchAchievementsShowOneAtATimeInOrderWithSound()
     {
-        TextWriter stdout = Console.Out, output = new StringWriter();
-        Console.SetOut(output);
-        Stage(1001);
-        Score(EPlayerIndex.One);
-        Wait(0.1f);
-        Assert.False(Shown("/FightRoot/StageAchEffects/GoalMaster2(Clone)"));
-        Score(EPlayerIndex.Two);
-        Wait(0.1f);
-        Assert.True(Shown("/FightRoot/StageAchEffects/LuckeyBall(Clone)"));
-        Assert.False(Shown("/FightRoot/StageAchEffects/GoalMaster2(Clone)"));
-        Wait(0.5f);
-        Assert.False(Shown("/FightRoot/StageAchEffects/LuckeyBall(Clone)"));
-        Assert.True(Shown("/FightRoot/StageAchEffects/GoalMaster2(Clone)"));
-        Console.SetOut(stdout);
-        Assert.Contains("play LuckeyBall", output.ToString());
-        Assert.Contains("play GoalMaster", output.ToString());
+        string output = Output(() =>
+        {
+            Stage(1001);
+            Score(EPlayerIndex.One);
+            Wait(0.1f);
+            Assert.False(Shown("/FightRoot/StageAchEffects/GoalMaster2(Clone)"));
+            Score(EPlayerIndex.Two);
+            Wait(0.1f);
+            Assert.True(Shown("/FightRoot/StageAchEffects/LuckeyBall(Clone)"));
+            Assert.False(Shown("/FightRoot/StageAchEffects/GoalMaster2(Clone)"));
+            Wait(0.5f);
+            Assert.False(Shown("/FightRoot/StageAchEffects/LuckeyBall(Clone)"));
+            Assert.True(Shown("/FightRoot/StageAchEffects/GoalMaster2(Clone)"));
+        });
+        Assert.Contains("play LuckeyBall", output);
+        Assert.Contains("play GoalMaster", output);
         Assert.Empty(Errors);
     }
 

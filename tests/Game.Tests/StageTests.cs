@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Fight;
 using UnityEngine;
 using UnityEngine.UI;
