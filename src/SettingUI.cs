@@ -85,6 +85,7 @@ public class SettingUI : SettingUIBase
     protected override void OnShow(params object[] paras)
     {
         base.OnShow(paras);
+        BGUI.backBtnEvnt = BtnEvnt_Back;
         this.SetSoundBtn();
         this.SetShakeBtn();
         this.SetParticleBtn();

@@ -47,14 +47,16 @@ public class MenuTests : GameTest
     {
         Open();
         Assert.NotNull(Find("/UIRoot/Middle/MenuUI/Line"));
-        foreach (string[] s in new[] { new[] { "SinglePlay", "DifficultyUI" }, new[] { "Setting", "SettingUI" }, new[] { "Stage", "LevelUI" }, new[] { "Achievement", "AchievementUI" } })
+        const string bgBack = "/UIRoot/Bottom/BGUI/Back";
+        foreach (string[] s in new[] { new[] { "SinglePlay", "DifficultyUI", bgBack }, new[] { "Setting", "SettingUI", Set + "Back" }, new[] { "Setting", "SettingUI", bgBack }, new[] { "Stage", "LevelUI", bgBack }, new[] { "Achievement", "AchievementUI", bgBack } })
         {
             Open(s[0]);
             Assert.True(Showing(s[1]));
             Assert.False(Showing("MenuUI"));
-            Run(s[1] == "SettingUI" ? "click " + Set + "Back" : "click /UIRoot/Bottom/BGUI/Back");
+            Run("click " + s[2]);
             Wait(1);
             Assert.True(Showing("MenuUI"));
+            Assert.False(Showing(s[1]) || Showing("WelcomeUI"));
             Assert.Null(Find("/UIRoot/Middle/MenuUI/Line"));
         }
         Run("click /UIRoot/Bottom/BGUI/Back");
