@@ -87,22 +87,22 @@ public class AdController : MonoSingleton<AdController> {
 
         var showAD = false;
 
-        // The result of SetGameType can be overwritten by the switch below. In that case the
-        // callback may run even though an ad was shown.
+        // Once SetGameType has shown an ad, the mode counters below are left alone, so one game
+        // shows at most one ad and its callback runs once.
         showAD = SetGameType(type);
 
         switch (type) {
             case Fight.EGameType.Single:
                 if (!isP1Win) {
-                    showAD = CheckCounter(ref _p1Counter, FACTOR_1);
+                    showAD = showAD || CheckCounter(ref _p1Counter, FACTOR_1);
                 }
                 break;
             case Fight.EGameType.Multi:
-                showAD = CheckCounter(ref _p2Counter, FACTOR_2);
+                showAD = showAD || CheckCounter(ref _p2Counter, FACTOR_2);
                 break;
             case Fight.EGameType.Stage:
                 if (!isP1Win) {
-                    showAD = CheckCounter(ref _stageCounter, FACTOR_4);
+                    showAD = showAD || CheckCounter(ref _stageCounter, FACTOR_4);
                 }
                 break;
         }

@@ -51,6 +51,9 @@ public class HintItem:MonoBehaviour
 
 	public void EndAnimation(Action<HintItem> callbcak)
 	{
+		// A hint that is already closing keeps its one close tween and hands itself back once.
+		if (!isUsed)
+			return;
 		// Clearing isUsed first stops FixedUpdate from starting the close tween again on later
 		// steps.
 		isUsed = false;

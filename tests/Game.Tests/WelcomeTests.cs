@@ -105,6 +105,15 @@ public class WelcomeTests : GameTest
         Run("call HintManager.ShowHint again");
         Assert.Equal(new[] { "again" }, Hints());
         Assert.Equal(7, Find("/UIRoot/Top/HintUI/BG/Content").transform.childCount);
+        // Five hints time out and start closing; a sixth closes none of them a second time, so each later hint has its own item.
+        for (int i = 1; i <= 5; i++)
+            Run("call HintManager.ShowHint k" + i);
+        Wait(3.1f);
+        Run("call HintManager.ShowHint k6");
+        Wait(4);
+        for (int i = 1; i <= 6; i++)
+            Run("call HintManager.ShowHint m" + i);
+        Assert.Equal(new[] { "m1", "m2", "m3", "m4", "m5", "m6" }, Hints());
         Assert.Empty(Errors);
     }
 
@@ -128,9 +137,10 @@ public class WelcomeTests : GameTest
             (EGameType.Single, false), (EGameType.Single, false), (EGameType.Single, false),
             (EGameType.Multi, true), (EGameType.Multi, true), (EGameType.Multi, false),
             (EGameType.Stage, false), (EGameType.Stage, true), (EGameType.Single, true),
+            (EGameType.Stage, true), (EGameType.Multi, true), (EGameType.Single, false),
         };
         var ads = games.Select(g => Count(Output(() => AdController.Instance.GameOver(g.Item1, g.Item2, () => done++)), "interstitial shown"));
-        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1, 0, 0, 1, 0, 0, 1 }, ads.ToArray());
+        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1, 0, 0, 1, 0, 0, 1, 0, 0, 1 }, ads.ToArray());
         Assert.Equal(games.Length, done);
     }
 
