@@ -44,6 +44,9 @@ public class FightUpdater
         // that adds timers appends past i and those are not visited until the next frame.
         for (int i = _timeSchedulers.Count - 1; i >= 0; i--)
         {
+            // A callback may have removed other timers, leaving i past the end of the list.
+            if (i >= _timeSchedulers.Count)
+                continue;
             TimeScheduler sch = _timeSchedulers[i];
             if (sch.RealTime <= Time.time)
             {

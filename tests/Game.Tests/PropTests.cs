@@ -140,6 +140,17 @@ public class PropTests : GameTest
         Assert.Contains(p, Timed());
         Wait(0.3f);
         Assert.False(p.gameObject.activeSelf);
+
+        // A timer whose callback removes two others leaves the frame's pass and later timers running.
+        int fired = 0;
+        FightUpdater.OnScheduler a = () => fired++, b = () => fired++;
+        PC.Updater.AddTimer(0.5f, false, () => fired += 10);
+        PC.Updater.AddTimer(1f, false, a);
+        PC.Updater.AddTimer(1f, false, b);
+        PC.Updater.AddTimer(0.5f, false, () => { PC.Updater.RemoveTimer(a); PC.Updater.RemoveTimer(b); });
+        Wait(1.5f);
+        Assert.Equal(10, fired);
+        Assert.Empty(Errors);
     }
 
     [Fact]
@@ -229,6 +240,9 @@ public class PropTests : GameTest
             Assert.True(group == null || group == Timed()[0].transform);
             group = Timed()[0].transform;
             Transform gate2 = group.Find("Gate2");
+            BallAt(new Vector2(2.6f, -4.5f), Vector2.zero);
+            Wait(0.2f);
+            Assert.Equal(1f, gate2.GetComponent<SpriteRenderer>().color.a);
             BallAt(group.Find("Gate1").position, new Vector2(0.1f, 0));
             Wait(0.5f);
             Assert.True(((Vector2)gate2.position - Ball.position).magnitude < 0.1f);

@@ -132,8 +132,9 @@ namespace Fight.Props
 
             for (int i = 0; i < mSpriteList.Length; i++)
             {
-                // Sprites start fully transparent; alpha 0 with white RGB.
+                // Sprites start fully transparent, alpha 0 with white RGB, and fade in over 0.1 seconds.
                 mSpriteList[i].color = mEmptyColor;
+                mSpriteTweener[i] = mSpriteList[i].DOFade(1.0f, 0.1f).SetEase(Ease.Linear);
             }
         }
 
