@@ -389,7 +389,7 @@ public class StageSettlementUI : StageSettlementUIBase
     public void SetWinObjs(bool win)
     {
         Gobj_Star.SetActive(win);
-        Gobj_SucceedTitle.SetActive(false);
+        Gobj_SucceedTitle.SetActive(win);
         Gobj_FailedTitle.SetActive(!win);
         Gobj_SucceedBG.SetActive(win);
         Gobj_WinEffect.SetActive(win);

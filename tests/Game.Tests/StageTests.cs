@@ -105,7 +105,7 @@ public class StageTests : GameTest
         Wait(1);
         Assert.Equal("llg", Stars());
         Assert.True(Img(Find(UI + "Star").transform, "Star3").enabled);
-        Assert.True(On("layout/Next"));
+        Assert.True(On("layout/Next") && On("SucceedTitle"));
         Assert.False(On("layout/NewLife") || On("FailedTitle"));
         int rows = Math.Min(3, AchieveManager.Instance.CurFightShowList.Count);
         for (int i = 1; i <= 3; i++)
