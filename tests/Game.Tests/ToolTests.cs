@@ -171,6 +171,8 @@ public class ToolTests : GameTest
         color.TweenWhen = EPlayWhen.OnEnable;
         color.Original = Red;
         color.End = Blue;
+        int colored = 0;
+        color.OnCompleted = () => colored++;
         TweenGroupAlpha alpha = go.AddComponent<TweenGroupAlpha>();
         alpha.TweenWhen = EPlayWhen.Start;
         int done = 0;
@@ -187,8 +189,12 @@ public class ToolTests : GameTest
         go.SetActive(false);
         Assert.Equal(Red, image.color);
         go.SetActive(true);
+        Wait(0.5f);
+        go.SetActive(false);
+        go.SetActive(true);
         Wait(1.1f);
         Assert.Equal(Blue, image.color);
+        Assert.Equal(2, colored);
         Assert.Equal(0.5f, go.GetComponent<CanvasGroup>().alpha);
         Assert.Empty(Errors);
     }
@@ -226,6 +232,11 @@ public class ToolTests : GameTest
             Run("call MDebug.Warning quiet");
             Run("call MDebug.Error boom");
             Assert.Equal("Error: boom\n", string.Join("|", GUI.LastLabels));
+            MDebug.CurrentScreenLevels = LogLevel.Warning;
+            Run("call MDebug.Log hidden");
+            Run("call MDebug.Error alsohidden");
+            Run("call MDebug.Warning kept");
+            Assert.Equal("Error: boom\n\nWarning: kept\n", string.Join("|", GUI.LastLabels));
             Assert.False(File.Exists(file));
             MDebug.CurrentScreenLevels = LogLevel.All;
             Run("call MDebug.SetWriteLog true");

@@ -33,6 +33,7 @@ namespace BRARIRA.Tweens {
         private void OnDisable() {
             // OnDisable 执行时，gameobject将变为未激活状态，动画对象也会跟着激活某些引擎内的组建，可能报错，需要先恢复动画到最早开始状态。
             if (TweenWhen == EPlayWhen.OnEnable) {
+                Stop();
                 ResetTween();
             }
         }

@@ -1,15 +1,15 @@
 /*
- * Log severities stored in one byte, rising from None (0) to Error (4).
+ * Log severities stored in one byte, one bit each, so that levels combine into a mask.
  */
 namespace Assets.Script.Common
 {
     public enum LogLevel : byte
     {
         None = 0,
-        Debug,
-        Info,
-        Warning,
-        Error,
+        Debug = 1,
+        Info = 2,
+        Warning = 4,
+        Error = 8,
         All = 0xFF, // every bit set: every level passes a mask
     }
 }
