@@ -105,7 +105,7 @@ public class AchieveManager : Singleton<AchieveManager> {
 
             //只需要最高的一条
             if (i < CurFightShowList.Count - 1 && generalID == CurFightShowList[i + 1].GeneralID) {
-                CurFightShowList.RemoveAt(i);
+                CurFightShowList.RemoveAt(i + 1);
             }
         }
         CurFightShowList.Sort(SortTool.AchievementInfo_ByPriority);
@@ -125,6 +125,10 @@ public class AchieveManager : Singleton<AchieveManager> {
         // Walks backwards because AchieveComplete removes from UncompletedList.
         for (var i = UncompletedList.Count - 1; i >= 0; i--) {
             if (GetAchieveProgress(UncompletedList[i].GeneralID) >= UncompletedList[i].Data.Param) {
+                // A completed tier leaves the filler pool, as in GetCurFightChangeList.
+                if (_defaultSettlementUIShow.ContainsKey(UncompletedList[i].GeneralID)) {
+                    _defaultSettlementUIShow[UncompletedList[i].GeneralID].Remove(UncompletedList[i]);
+                }
                 AchieveComplete(i);
             }
         }
@@ -340,9 +344,9 @@ public class AchieveManager : Singleton<AchieveManager> {
         for (var i = 0; i < _achStatisticList.Count; i++) {
             var data = _achStatisticList[i];
             if (data.EAchieveType == EAchievementType.StagePass) {
-                // Sets progress to the level id rather than adding to it. This assumes later
+                // Keeps the highest level id passed rather than adding to it. This assumes later
                 // levels have larger ids and are compared against Param.
-                data.SetProgress((int) lvid);
+                data.SetProgress(System.Math.Max(data.Progress, (int) lvid));
                 UpdateCurFightChangeList(data.ID, data);
             }
         }

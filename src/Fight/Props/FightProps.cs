@@ -121,7 +121,9 @@ namespace Fight.Props
         }
         public override void Clear(System.Action callback)
         {
-            // Base clear, and the caller's callback, run only after the fade-out finishes.
+            // Work stops at once, so the fading prop no longer triggers; base clear, and the
+            // caller's callback, run only after the fade-out finishes.
+            StopWork();
             DisappearAnimEntity(delegate
             {
                 base.Clear(callback);
