@@ -78,6 +78,11 @@ public abstract class GameTest : IDisposable
         return w.ToString();
     }
 
+    protected static bool Showing(string name)
+    {
+        return UIManager.Instance.IsTheUIShowing(name);
+    }
+
     protected static GameObject Find(string path)
     {
         return GameObject.Find(path);

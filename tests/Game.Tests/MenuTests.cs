@@ -26,11 +26,6 @@ public class MenuTests : GameTest
         }
     }
 
-    static bool Showing(string name)
-    {
-        return UIManager.Instance.IsTheUIShowing(name);
-    }
-
     static string Text(Transform row, string path)
     {
         return row.Find(path).GetComponent<Text>().text;

@@ -11,8 +11,6 @@ public class StageTests : GameTest
 
     static FightManager FM => FightManager.Instance;
 
-    static bool Showing(string name) => UIManager.Instance.IsTheUIShowing(name);
-
     static bool On(string path) => Find(UI + path) != null;
 
     static int Plays() => Field<int>(AdController.Instance, "_totalPlayCount");

@@ -22,11 +22,6 @@ public class WelcomeTests : GameTest
         return log.Split(s).Length - 1;
     }
 
-    static bool UI(string name)
-    {
-        return UIManager.Instance.IsTheUIShowing(name);
-    }
-
     static string[] Hints()
     {
         Transform c = Find("/UIRoot/Top/HintUI/BG/Content").transform;
@@ -39,8 +34,8 @@ public class WelcomeTests : GameTest
     {
         GameObject welcome = Find(W);
         string log = Output("click " + W + "PlayFree");
-        Assert.True(UI("BGUI") && UI("MenuUI"));
-        Assert.False(UI("WelcomeUI") || welcome.activeSelf);
+        Assert.True(Showing("BGUI") && Showing("MenuUI"));
+        Assert.False(Showing("WelcomeUI") || welcome.activeSelf);
         Assert.Contains("Heyzap: banner shown", log);
         Assert.Contains("Purchaser_Google: products", log);
         Assert.Empty(Errors);
@@ -158,7 +153,7 @@ public class WelcomeTests : GameTest
             log += Output("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Continue");
         Assert.Equal(n, Count(log, "banner shown"));
         Assert.Equal(1, Count(log, "interstitial shown"));
-        Assert.True(UI("FightUI"));
+        Assert.True(Showing("FightUI"));
         log = Output("click /UIRoot/Bottom/FightUI/Pause", "click /UIRoot/Top/PauseUI/Quit", "click " + Menu + "MultiPlay");
         Assert.Equal(0, Count(log, "interstitial shown"));
         Wait(1);
