@@ -55,12 +55,12 @@ public class ToolTests : GameTest
     }
 
     [Fact]
-    public void TeccccRevealsTheStarsOneAfterAnother()
+    public void StarAnimTestRevealsTheStarsOneAfterAnother()
     {
         Run("call CommonFunction.InstantiateGameObject UI/StageSettlementUI &/UIRoot/Top");
-        Run("add " + Star + " tecccc");
-        Run("set " + Star + " tecccc.Stars [&Star1,&Star2,&Star3]");
-        Image[] stars = Find(Star).GetComponent<tecccc>().Stars;
+        Run("add " + Star + " StarAnimTest");
+        Run("set " + Star + " StarAnimTest.Stars [&Star1,&Star2,&Star3]");
+        Image[] stars = Find(Star).GetComponent<StarAnimTest>().Stars;
         Run("gui 50 50");
         Assert.Equal(new[] { true, false, false }, Shown(stars));
         Assert.Equal(0f, stars[0].color.a);

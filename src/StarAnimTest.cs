@@ -8,7 +8,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class tecccc : MonoBehaviour
+public class StarAnimTest : MonoBehaviour
 {
     public Image[] Stars;
     public float interval = 0.2f;
