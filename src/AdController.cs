@@ -17,10 +17,10 @@ public class AdController : MonoSingleton<AdController> {
 
     // 规则系数
     private const int FACTOR_NO_COUNT = 5;
-    private const int FACTOR_1 = 2;
-    private const int FACTOR_2 = 3;
-    private const int FACTOR_3 = 3;
-    private const int FACTOR_4 = 2;
+    private const int FACTOR_SINGLE_LOSS = 2;
+    private const int FACTOR_MULTI = 3;
+    private const int FACTOR_TYPE_CHANGE = 3;
+    private const int FACTOR_STAGE_LOSS = 2;
 
     // 计时器
     private float _noTouchTimer;
@@ -30,7 +30,7 @@ public class AdController : MonoSingleton<AdController> {
     private int FactorPauseAd = 3;
     // 中途离开
     private int _quitPlayerself;
-    private const int FACTOR_5 = 2;
+    private const int FACTOR_QUIT = 2;
 
     private Action _interstitialAdCallback;
     private Action _onIncentivizedAdClose;
@@ -64,7 +64,7 @@ public class AdController : MonoSingleton<AdController> {
         }
         _gameType = type;
 
-        if (_gametypeCounter >= FACTOR_3) {
+        if (_gametypeCounter >= FACTOR_TYPE_CHANGE) {
             ShowInterstitialAd();
             _gametypeCounter = 0;
             return true;
@@ -94,15 +94,15 @@ public class AdController : MonoSingleton<AdController> {
         switch (type) {
             case Fight.EGameType.Single:
                 if (!isP1Win) {
-                    showAD = showAD || CheckCounter(ref _p1Counter, FACTOR_1);
+                    showAD = showAD || CheckCounter(ref _p1Counter, FACTOR_SINGLE_LOSS);
                 }
                 break;
             case Fight.EGameType.Multi:
-                showAD = showAD || CheckCounter(ref _p2Counter, FACTOR_2);
+                showAD = showAD || CheckCounter(ref _p2Counter, FACTOR_MULTI);
                 break;
             case Fight.EGameType.Stage:
                 if (!isP1Win) {
-                    showAD = showAD || CheckCounter(ref _stageCounter, FACTOR_4);
+                    showAD = showAD || CheckCounter(ref _stageCounter, FACTOR_STAGE_LOSS);
                 }
                 break;
         }
@@ -156,7 +156,7 @@ public class AdController : MonoSingleton<AdController> {
 
     public void QuitFightByPlayerself() {
         _quitPlayerself++;
-        if (_quitPlayerself >= FACTOR_5) {
+        if (_quitPlayerself >= FACTOR_QUIT) {
             _interstitialAdCallback = null;
             ShowInterstitialAd();
             _quitPlayerself = 0;

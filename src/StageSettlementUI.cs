@@ -1,5 +1,5 @@
 /*
- * Drives the end-of-stage result screen. OnShow takes the score and best score, picks the win or
+ * Drives the end-of-stage result screen. OnShow takes both players' scores, picks the win or
  * loss visuals, staggers the star animations, and decides whether a timed revive button appears.
  * While that button is offered, the back, retry and next handlers first call ShowFailedAd and pass
  * themselves as the callback for AdController.GameOver. ShowFailedAd clears _showBackspaceBtn
@@ -158,16 +158,16 @@ public class StageSettlementUI : StageSettlementUIBase
 
     protected override void OnShow(params object[] paras)
     {
-        // paras[0] is the score and paras[1] is the best score. Both must be boxed ints, or the
-        // casts throw.
+        // paras[0] is player one's score and paras[1] the computer's. Both must be boxed ints, or
+        // the casts throw.
         int _score = (int)paras[0];
-        int _bestscore = (int)paras[1];
+        int _aiScore = (int)paras[1];
         // Only a strictly higher score counts as a win. For example, 100 against 100 shows the
         // failed title, no stars and no next button.
-        if (_score > _bestscore)
+        if (_score > _aiScore)
         {
             SetWinObjs(true);
-            SetStar(FightCommon.GetStarByScore(_score, _bestscore));
+            SetStar(FightCommon.GetStarByScore(_score, _aiScore));
         }
         else
         {
@@ -176,11 +176,11 @@ public class StageSettlementUI : StageSettlementUIBase
 
         // The delta is positive on a loss, e.g. 80 against 100 gives 20. A tie gives 0 and reports
         // GameOver with true.
-        CheckShowFailedAd(_bestscore - _score);
+        CheckShowFailedAd(_aiScore - _score);
 
         Txt_LevelID.text = string.Format("STAGE  {0}", FightCommon.GetLevelNum(Singleton<FightManager>.Instance.CurLevelID));
-        Txt_Score.text = string.Format("{0} : {1}", _score, _bestscore);
-        SetBtn(_score > _bestscore);
+        Txt_Score.text = string.Format("{0} : {1}", _score, _aiScore);
+        SetBtn(_score > _aiScore);
         ShowAchieve();
         MonoSingleton<AdController>.Instance.ShowBannerAd();
     }

@@ -19,13 +19,13 @@ namespace Fight
         private bool startMove = false;
         private float _origScale;
         private SpriteRenderer FreezingEffect;
-        private float _ballRadius = 1f;
+        private float _radius = 1f;
         void Start()
         {
             // Fixes the frame rate to 60 for the whole application, not just this paddle.
             Application.targetFrameRate = 60;
             player = gameObject.GetComponent<Rigidbody2D>();
-            _ballRadius = GetComponent<CircleCollider2D>().radius;
+            _radius = GetComponent<CircleCollider2D>().radius;
             SetOriginalAttrs();
         }
 
@@ -134,7 +134,7 @@ namespace Fight
         {
             // The target is clamped using the collider radius times current scale, so a shrunk
             // paddle can get closer to the border.
-            return Singleton<FightManager>.Instance.GetBorderPositions(pos, _ballRadius * transform.localScale.x);
+            return Singleton<FightManager>.Instance.GetBorderPositions(pos, _radius * transform.localScale.x);
         }
 
         void OnCollisionEnter2D(Collision2D collision)
