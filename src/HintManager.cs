@@ -21,12 +21,12 @@ public class HintManager : Singleton<HintManager>
     /// </summary>
     public void ShowHint(string info)
     {
-        // The hint UI opens only when hidden, then the text is sent as notification 9.
+        // The hint UI opens only when hidden, then the text is sent as the HintUI notification.
         if (!Singleton<UIManager>.Instance.IsTheUIShowing("HintUI"))
         {
             Singleton<UIManager>.Instance.ShowGameUI("HintUI");
         }
-        Singleton<MessageCenter>.Instance.SendNotification(9, info);
+        Singleton<MessageCenter>.Instance.SendNotification((uint)MsgIDDefine.HintUI, info);
     }
 
     #endregion

@@ -36,16 +36,16 @@ public class StageAchieveManager : Singleton<StageAchieveManager> {
             // Config types 1–4 map to the single effects and the goal-master tiers. For types 1, 2
             // and 4 a later row overwrites an earlier one.
             switch (allData[i].Type) {
-                case 1:
+                case (int)EStageAchieveType.LuckeyBall:
                     _luckeyBallData = allData[i];
                     break;
-                case 2:
+                case (int)EStageAchieveType.TragicBall:
                     _tragicBallData = allData[i];
                     break;
-                case 3:
+                case (int)EStageAchieveType.GoalMaster:
                     _goalMasterData.Add(allData[i]);
                     break;
-                case 4:
+                case (int)EStageAchieveType.HitMaster:
                     _hitMasterData = allData[i];
                     break;
             }

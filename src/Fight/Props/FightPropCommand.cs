@@ -179,9 +179,9 @@ namespace Fight.Props
         public override void Completed()
         {
             target.SetPlayerBlockState(EPlayerBlockState.None);
-            // Notification 16 is sent with true when the freeze starts and false when it ends, so
+            // FightPlayerFreeze is sent with true when the freeze starts and false when it ends, so
             // listeners can pair them.
-            Singleton<MessageCenter>.Instance.SendNotification(16u, target.PlayerIndex, false);
+            Singleton<MessageCenter>.Instance.SendNotification((uint)MsgIDDefine.FightPlayerFreeze, target.PlayerIndex, false);
             mContainer.RemoveCommand(this);
         }
 
@@ -189,8 +189,8 @@ namespace Fight.Props
         {
             target.SetPlayerBlockState(EPlayerBlockState.Freezing);
             mContainer.Updater.AddTimer(Duration, false, Completed);
-            Singleton<MessageCenter>.Instance.SendNotification(7u,target.PlayerIndex,Duration);
-            Singleton<MessageCenter>.Instance.SendNotification(16u, target.PlayerIndex, true);
+            Singleton<MessageCenter>.Instance.SendNotification((uint)MsgIDDefine.FightPropTimer,target.PlayerIndex,Duration);
+            Singleton<MessageCenter>.Instance.SendNotification((uint)MsgIDDefine.FightPlayerFreeze, target.PlayerIndex, true);
         }
     }
     
@@ -222,7 +222,7 @@ namespace Fight.Props
         {
             target.ChangeScale(ScaleFactor);
             mContainer.Updater.AddTimer(Duration, false, Completed);
-            Singleton<MessageCenter>.Instance.SendNotification(7u, target.PlayerIndex, Duration);
+            Singleton<MessageCenter>.Instance.SendNotification((uint)MsgIDDefine.FightPropTimer, target.PlayerIndex, Duration);
         }
     }
 
@@ -257,7 +257,7 @@ namespace Fight.Props
         {
             mContainer.Updater.AddTimer(Duration, false, Completed);
             Singleton<FightManager>.Instance.AddPlayerHitCallback(SetSpeed);
-            Singleton<MessageCenter>.Instance.SendNotification(7u, _owner, Duration);
+            Singleton<MessageCenter>.Instance.SendNotification((uint)MsgIDDefine.FightPropTimer, _owner, Duration);
         }
 
         /// <summary>
