@@ -85,11 +85,9 @@ public class AdController : MonoSingleton<AdController> {
             return;
         }
 
-        var showAD = false;
-
         // Once SetGameType has shown an ad, the mode counters below are left alone, so one game
         // shows at most one ad and its callback runs once.
-        showAD = SetGameType(type);
+        var showAD = SetGameType(type);
 
         switch (type) {
             case Fight.EGameType.Single:

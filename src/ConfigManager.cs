@@ -26,15 +26,13 @@ public class ConfigManager:Singleton<ConfigManager>
         // LevelPropData.
         string spath = typeof(F).ToString();
         spath = string.Format("Config/{0}", spath);
-        string path = string.Empty;
 
         //打开文件
         IFormatter formatter = new BinaryFormatter();
 
-        Stream stream = null;
-        var asssets = Resources.Load<TextAsset>(spath);
-        // A missing resource makes assets null and throws here.
-        stream = new MemoryStream(asssets.bytes);
+        var asset = Resources.Load<TextAsset>(spath);
+        // A missing resource makes asset null and throws here.
+        Stream stream = new MemoryStream(asset.bytes);
         T tmp = (T)formatter.Deserialize(stream);
         stream.Close();
         // Post-processing runs after deserialization, before the config is returned.

@@ -48,7 +48,7 @@ public class HintUI : HintUIBase
 			HintItem item = _recoveryItems.Dequeue();
 			item.transform.localScale = Vector3.zero;
 			item.SetInfo(info,RecoveryItem);
-			(item.transform as RectTransform).SetAsLastSibling();
+			item.transform.SetAsLastSibling();
 			item.gameObject.SetActive(true);
 			_hintItems.Add(item);
 		}

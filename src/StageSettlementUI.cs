@@ -148,9 +148,9 @@ public class StageSettlementUI : StageSettlementUIBase
         BindingBtnEvent();
 
         Stars = new Image[] { Img_Star1, Img_Star2, Img_Star3 };
-        settlementUI_AchieveItems = new SettlementUI_AchieveItem[] { Tran_UIRoot.Find($"Canvas1/AchieveObj/AchieveItem1").GetComponent<SettlementUI_AchieveItem>(),
-                                                                      Tran_UIRoot.Find($"Canvas1/AchieveObj/AchieveItem2").GetComponent<SettlementUI_AchieveItem>(),
-                                                                      Tran_UIRoot.Find($"Canvas1/AchieveObj/AchieveItem3").GetComponent<SettlementUI_AchieveItem>()};
+        settlementUI_AchieveItems = new SettlementUI_AchieveItem[] { Tran_UIRoot.Find("Canvas1/AchieveObj/AchieveItem1").GetComponent<SettlementUI_AchieveItem>(),
+                                                                      Tran_UIRoot.Find("Canvas1/AchieveObj/AchieveItem2").GetComponent<SettlementUI_AchieveItem>(),
+                                                                      Tran_UIRoot.Find("Canvas1/AchieveObj/AchieveItem3").GetComponent<SettlementUI_AchieveItem>()};
 
         lightStar = Img_Star1.sprite;
         grayStar = Img_Star3.sprite;

@@ -81,12 +81,11 @@ public class StarAnimTest : MonoBehaviour
         RectTransform rt = star.rectTransform;
         star.color = new Color(1, 1, 1, 0f);
         star.DOFade(1.0f, 0.1f);
-        
-        float speed = timer1;
+
         rt.anchoredPosition = pos[0];
         rt.localScale = Vector3.one * 3;
-        rt.DOLocalMove(pos[1], speed).SetEase(Ease.InCirc);
+        rt.DOLocalMove(pos[1], timer1).SetEase(Ease.InCirc);
 
-        rt.DOScale(1, speed).SetEase(Ease.InCirc);
+        rt.DOScale(1, timer1).SetEase(Ease.InCirc);
     }
 }

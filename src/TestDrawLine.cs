@@ -74,7 +74,7 @@ public class TestDrawLine : MonoBehaviour
 
         // 定义一种材质，给MeshRenderer组件
        
-        var mat = new Material(Shader.Find("Diffuse"));;
+        var mat = new Material(Shader.Find("Diffuse"));
         // A white _Color leaves the texture's colours unchanged.
         mat.SetColor("_Color", Color.white);
         mat.mainTexture = texture2D;
@@ -132,7 +132,7 @@ public class TestDrawLine : MonoBehaviour
 
         // 定义一种材质，给MeshRenderer组件
 
-        var mat = new Material(Shader.Find("Diffuse")); ;
+        var mat = new Material(Shader.Find("Diffuse"));
         mat.SetColor("_Color", Color.white);
         var meshRender = go.AddComponent<MeshRenderer>();
         meshRender.sharedMaterial = mat;

@@ -83,20 +83,17 @@ namespace Fight.Props
         {
             trans.localScale = Vector3.zero;
             trans.gameObject.SetActive(true);
-            var tweener = trans.DOScale(toScale, 0.2f).SetEase(Ease.Linear);
-            return tweener;
+            return trans.DOScale(toScale, 0.2f).SetEase(Ease.Linear);
         }
 
         protected Tweener PropDisappear(Transform trans)
         {
-            var tweener = trans.DOScale(0f, 0.2f).SetEase(Ease.Linear);
-            return tweener;
+            return trans.DOScale(0f, 0.2f).SetEase(Ease.Linear);
         }
 
         protected Tweener PropDisappear(SpriteRenderer trans)
         {
-            var tweener = trans.DOFade(0f, 0.1f).SetEase(Ease.Linear);
-            return tweener;
+            return trans.DOFade(0f, 0.1f).SetEase(Ease.Linear);
         }
     }
 

@@ -231,8 +231,7 @@ namespace Fight.Props
             }
 
             var obj = MonoSingleton<ResourceManager>.Instance.Load<GameObject>(string.Format("Prefabs/Fight/Props/{0}", data.AssetName));
-            var prop = CommonFunction.InstantiateObject<PropBase>(obj,_propRoot);
-            return prop;
+            return CommonFunction.InstantiateObject<PropBase>(obj,_propRoot);
         }
 
         /// <summary>
