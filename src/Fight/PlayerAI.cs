@@ -4,6 +4,10 @@ namespace Fight
 {
     public class PlayerAI : MonoBehaviour
     {
+        /// <summary>
+        /// Walking the state order: Idle stops all work, Resting holds near StayY, Searching
+        /// follows the ball's x, and Active chases the ball.
+        /// </summary>
         public enum EAIState
         {
             Idle,
@@ -11,10 +15,6 @@ namespace Fight
             Searching,
             Active,
         }
-        /// <summary>
-        /// Walking the state order: Idle stops all work, Resting holds near StayY, Searching
-        /// follows the ball's x, and Active chases the ball.
-        /// </summary>
         public float[] AIMaxSpeed;
         public float StayY  = 3.6f;
         public float RestTimeAfterKick = 1f;
